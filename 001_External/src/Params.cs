@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace External
+{
+    public class Params
+    {
+        Dictionary<string, string> dicParams = null;
+
+        public Params(string[] paras)
+        {
+            string param = paras[0].ToLower();
+            dicParams = new Dictionary<string, string>();
+            string[] k;
+            string value;
+            string key;
+
+            param = param.Replace("syexternal://", "").Trim(new char[] { '/', '\\' });
+            k = param.Split('&');
+            for (var i = 0; i < k.Length; i++)
+            {
+                param = k[i];
+                key = param.Substring(0, param.IndexOf(':'));
+                value = param.Replace(key + ":", "");
+
+                dicParams.Add(key, value);
+            }
+        }
+
+        public string this[string index]
+        {
+            get
+            {
+                return dicParams[index].ToString();
+            }
+            set
+            {
+                dicParams.Add(index, value);
+            }
+        }
+    }
+}
