@@ -58,6 +58,8 @@ namespace Tests
             Assert.Equal("compare", param["action"]);
             Assert.Equal("http://127.0.0.1:8000/a.docx", param["original"]);
             Assert.Equal("http://127.0.0.1:8000/b.docx", param["revised"]);
+            var query = new Params(new[] { "syexternal://action:compare&original:http://127.0.0.1:8000/A.docx?id=1&v=2" });
+            Assert.Equal("http://127.0.0.1:8000/A.docx?id=1&v=2", query["original"]);
         }
 
         [Fact]

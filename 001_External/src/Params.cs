@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace External
 {
@@ -9,14 +10,14 @@ namespace External
 
         public Params(string[] paras)
         {
-            string param = paras[0].ToLower();
+            string param = paras[0];
             dicParams = new Dictionary<string, string>();
             string[] k;
             string value;
             string key;
 
             param = param.Replace("syexternal://", "").Trim(new char[] { '/', '\\' });
-            k = param.Split('&');
+            k = Regex.Split(param, @"&(?=\w+:)");
             for (var i = 0; i < k.Length; i++)
             {
                 param = k[i];
