@@ -33,7 +33,7 @@ namespace Tests
                     context.Response.Close();
                 }
             });
-            var link = string.Format("syexternal://action:compare&original:http://127.0.0.1:{0}/a.docx&revised:http://127.0.0.1:{0}/b.docx/", port);
+            var link = string.Format("syexternal://action:compare&original:http://127.0.0.1:{0}/a.docx&revised:http://127.0.0.1:{0}/b.docx?v=2/", port);
             typeof(Params).Assembly.EntryPoint.Invoke(null, new object[] { new[] { link } });
             serving.Wait(TimeSpan.FromSeconds(10));
             listener.Close();
@@ -48,6 +48,7 @@ namespace Tests
 
             var texts = Directory.GetFiles(folder).Select(File.ReadAllText).OrderBy(t => t);
             Assert.Equal(new[] { "second original", "second revised" }, texts);
+            Assert.All(Directory.GetFiles(folder), f => Assert.Equal(".docx", Path.GetExtension(f)));
         }
 
         [Fact]
