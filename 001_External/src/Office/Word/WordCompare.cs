@@ -1,5 +1,6 @@
 using External.Common;
 using System;
+using System.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Reflection;
 
@@ -17,6 +18,7 @@ namespace External.Office.Word
 
         public void Compare(string originalPath, string revisedPath)
         {
+            var existingWordIds = System.Diagnostics.Process.GetProcessesByName("winword").Select(w => w.Id).ToList();
             //创建word组件 
             var app = new ApplicationClass();
             app.Visible = true;
@@ -95,7 +97,7 @@ namespace External.Office.Word
                     {
                         var handle = p.MainWindowHandle;
                         var caption = p.MainWindowTitle;
-                        if (string.IsNullOrEmpty(caption))
+                        if (string.IsNullOrEmpty(caption) && !existingWordIds.Contains(p.Id))
                             p.Kill();
                     }
                 }
