@@ -22,8 +22,10 @@ namespace External.Common
                 throw new ArgumentException("不支持的下载地址: " + downloadFile, "downloadFile");
             }
             var saveLocal = string.Format(@"{0}\{1}{2}", SaveFolder, Guid.NewGuid().ToString(), System.IO.Path.GetExtension(downloadUri.AbsolutePath));
-            WebClient myWebClient = new WebClient();
-            myWebClient.DownloadFile(downloadUri, saveLocal);
+            using (WebClient myWebClient = new WebClient())
+            {
+                myWebClient.DownloadFile(downloadUri, saveLocal);
+            }
             return saveLocal;
         }
 
