@@ -8,19 +8,19 @@ namespace External
     {
         Dictionary<string, string> dicParams = null;
 
-        public Params(string[] paras)
+        public Params(string[] args)
         {
-            string param = paras[0];
+            string param = args[0];
             dicParams = new Dictionary<string, string>();
-            string[] k;
+            string[] pieces;
             string value;
             string key;
 
             param = param.Replace("syexternal://", "").Trim(new char[] { '/', '\\' });
-            k = Regex.Split(param, @"&(?=\w+:)");
-            for (var i = 0; i < k.Length; i++)
+            pieces = Regex.Split(param, @"&(?=\w+:)");
+            for (var i = 0; i < pieces.Length; i++)
             {
-                param = k[i];
+                param = pieces[i];
                 key = param.Substring(0, param.IndexOf(':'));
                 value = param.Replace(key + ":", "");
 
@@ -28,15 +28,15 @@ namespace External
             }
         }
 
-        public string this[string index]
+        public string this[string key]
         {
             get
             {
-                return dicParams[index].ToString();
+                return dicParams[key];
             }
             set
             {
-                dicParams.Add(index, value);
+                dicParams.Add(key, value);
             }
         }
     }
