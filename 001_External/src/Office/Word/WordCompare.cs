@@ -25,16 +25,16 @@ namespace External.Office.Word
 
             try
             {
-                object readOnly = true;
-                object openBehind = false;
+                object visible = true;
+                object readOnly = false;
                 object originalName = originalPath;//第一个需对比的文档
                 object missing = Type.Missing;
 
                 //打开第一个需对比文档 
                 Document doc = app.Documents.Open(ref originalName, 
                                                 ref missing, 
-                                                ref openBehind, 
-                                                ref openBehind, 
+                                                ref readOnly, 
+                                                ref readOnly, 
                                                 ref missing, 
                                                 ref missing,
                                                 ref missing, 
@@ -42,7 +42,7 @@ namespace External.Office.Word
                                                 ref missing, 
                                                 ref missing, 
                                                 ref missing, 
-                                                ref readOnly, 
+                                                ref visible, 
                                                 ref missing, 
                                                 ref missing, 
                                                 ref missing, 
@@ -52,8 +52,8 @@ namespace External.Office.Word
                 //打开第二个需对比文档 
                 Document docB = app.Documents.Open(ref revisedName,
                                                 ref missing, 
-                                                ref openBehind, 
-                                                ref openBehind, 
+                                                ref readOnly, 
+                                                ref readOnly, 
                                                 ref missing,
                                                 ref missing, 
                                                 ref missing, 
@@ -67,7 +67,7 @@ namespace External.Office.Word
                                                 ref missing, 
                                                 ref missing);
                 //直接对比俩个word文档 
-                Document destDoc = app.CompareDocuments(doc, docB,
+                app.CompareDocuments(doc, docB,
                     WdCompareDestination.wdCompareDestinationNew,
                     WdGranularity.wdGranularityWordLevel,
                     //wdGranularityWordLevel 按字对比
@@ -89,13 +89,11 @@ namespace External.Office.Word
             }
             finally
             {
-                var process = new System.Diagnostics.Process();
                 var winwordProcess = System.Diagnostics.Process.GetProcessesByName("winword");
                 try
                 {
                     foreach (var p in winwordProcess)
                     {
-                        var handle = p.MainWindowHandle;
                         var caption = p.MainWindowTitle;
                         if (string.IsNullOrEmpty(caption) && !existingWordIds.Contains(p.Id))
                             p.Kill();
